@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour; it only marks an object.
+/// </summary>
+public class RespawnEffect : MonoBehaviour {
+
+}
