@@ -41,8 +41,8 @@ public class CarEffects : MonoBehaviour {
 		
 		shieldEffectObject.SetActive(true);
 		health.invulnerable = true;
-		// A repeat activation starts another timer without stopping the first, so the earlier
-		// timer can end the new shield early.
+		// A repeat activation restarts the timer, so an earlier timer can't end the new shield early.
+		StopCoroutine ("TrackShieldTime");
 		StartCoroutine ("TrackShieldTime");
 	}
 	

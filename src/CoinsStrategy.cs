@@ -12,10 +12,9 @@ public class CoinsStrategy : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		// Only an object named exactly "Player" collects the coin.
-		if(other.gameObject.name == "Player"){
+		// A hidden chest pays nothing until EnableAgain.
+		if(other.gameObject.name == "Player" && transform.renderer.enabled){
 			GameObject.Find("CoinsManager").GetComponent<CoinsManager>().UpdateCoins();
-			// The collider stays active while hidden, so the player can collect again during the 5
-			// seconds.
 			transform.renderer.enabled = false;
 			
 			// Disable this chest for 5 seconds

@@ -9,7 +9,7 @@ public class CrossPromotion : MonoBehaviour {
 	public GameObject Pic;
 	// Use this for initialization
 	void Start () {
-		
+		InvokeRepeating ("Anim", 0f, 1f);
 	}
 	/// <summary>
 	/// Each call alternates Pic's local scale between 75.75 and 10 on x and y over one second,

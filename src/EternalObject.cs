@@ -2,17 +2,15 @@ using UnityEngine;
 
 public class EternalObject : MonoBehaviour {
 	
-	private GameObject singleObject;
+	private static GameObject singleObject;
 	
 	void Awake () {
 		if (singleObject == null) {
 			singleObject = GameObject.Find (gameObject.name);
 		}
 		
-		// Find also returns this object itself, so currentObject is never null and every copy,
-		// including the first, is destroyed.
-		GameObject currentObject = GameObject.Find (gameObject.name);
-		if (currentObject == null) {
+		// The first copy is kept across scene loads; later copies are destroyed.
+		if (singleObject == gameObject) {
 			DontDestroyOnLoad (gameObject);
 		} else {
 			Destroy(gameObject);

@@ -71,8 +71,8 @@ public class GameMessages : MonoBehaviour {
 
 	void ShowLabel(){
 		NGUITools.SetActive(messageLabel.gameObject, true);
-		// The delayed hide still fires if the label was shown again within the time, so a second
-		// freeze can be cut short.
+		// A hide pending from an earlier freeze is cancelled, so it can't cut this one short.
+		CancelInvoke("HideLabel");
 		Invoke("HideLabel", messageShowingTime);
 	}
 

@@ -289,6 +289,7 @@ public class GameScreensController : MonoBehaviour
 	
 	public void ShowMenu()
 	{
+		EnableMenuCamera();
 		ShowOptionsScreen ();
 	}
 

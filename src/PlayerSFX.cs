@@ -180,6 +180,8 @@ public class PlayerSFX: MonoBehaviour {
 		effectAudio.pitch = startNitroPitch;
 		effectAudio.clip = nitroPitchSound;
 		effectAudio.Play();
+		// A ramp down left from an earlier boost would pull the pitch down and stop the tone.
+		StopCoroutine("NitroPitchDown");
 		// Started by name so PlayerNitroDeActivated can stop it by the same string.
 		StartCoroutine("NitroPitchUp");
 	}

@@ -1,0 +1,6 @@
+// Stand-in for the Easyflow motion-blur camera effect: only its strength, MotionScale.
+using UnityEngine;
+
+public class Easyflow : MonoBehaviour {
+	public float MotionScale;
+}
