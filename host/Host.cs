@@ -118,7 +118,7 @@ public static class Host {
 
 	static object Convert (string text, Type type) {
 		if (type == typeof (GameObject)) {
-			return Get (text);
+			return text == "null" ? null : Get (text);
 		}
 		if (type == typeof (Vector3)) {
 			float[] v = text.Split (',').Select (x => float.Parse (x, CultureInfo.InvariantCulture)).ToArray ();
@@ -131,8 +131,8 @@ public static class Host {
 		Engine.Output (g.name + (g.activeInHierarchy ? " active" : " inactive"));
 		foreach (Component c in g.GetComponents<Component> ()) {
 			Type t = c.GetType ();
-			var fields = t.GetFields ().Select (f => f.Name + " " + Text (f.GetValue (c)));
-			var properties = t.GetProperties ().Where (p => p.DeclaringType.IsSubclassOf (typeof (Component)) && p.GetIndexParameters ().Length == 0)
+			var fields = t.GetFields (BindingFlags.Instance | BindingFlags.Public).Select (f => f.Name + " " + Text (f.GetValue (c)));
+			var properties = t.GetProperties (BindingFlags.Instance | BindingFlags.Public).Where (p => p.DeclaringType.IsSubclassOf (typeof (Component)) && p.GetIndexParameters ().Length == 0)
 				.Select (p => p.Name + " " + Text (p.GetValue (c)));
 			Engine.Output ("  " + t.Name + ": " + string.Join (", ", fields.Concat (properties)));
 		}

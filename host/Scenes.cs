@@ -204,7 +204,7 @@ static class Scenes {
 		pulse.iSpeed = 4;
 		var sounds = player.AddComponent<PlayerSFX> ();
 		foreach (FieldInfo clip in typeof (PlayerSFX).GetFields ()) {
-			clip.SetValue (sounds, new AudioClip (clip.Name, 1));
+			clip.SetValue (sounds, new AudioClip (clip.Name, 0.5f));
 		}
 		var trail = Make<TrailLight> ("TrailLight", player);
 		trail.flare = Make<Renderer> ("Flare", trail.gameObject);

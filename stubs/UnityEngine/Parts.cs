@@ -56,7 +56,7 @@ namespace UnityEngine {
 		public void SetFloat (string propertyName, float value) { floats[propertyName] = value; }
 		public float GetFloat (string propertyName) { return floats.TryGetValue (propertyName, out float v) ? v : 0; }
 
-		public override string ToString () { return name + " (" + mainTexture + string.Concat (floats.Select (f => ", " + f.Key + " " + Mathf.Text (f.Value))) + ")"; }
+		public override string ToString () { return name + (mainTexture ? " " + mainTexture.name : "") + string.Concat (floats.Select (f => " " + f.Key + " " + Mathf.Text (f.Value))); }
 	}
 
 	public class Renderer : Behaviour {
