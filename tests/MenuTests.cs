@@ -97,7 +97,7 @@ public class MenuTests : HostTest {
 		GameObject[] first = names.Select (Find).ToArray ();
 		Assert.Contains ("error: CheckID " + first[0].GetInstanceID (), booted);
 		Assert.DoesNotContain ("CheckID", Run ("load Store", "load MainMenu", "load Store", "load MainMenu"));
-		Assert.Equal (first, names.Select (Find));
+		Assert.All (first, o => Assert.True (o && o == Find (o.name)));
 		foreach (GameObject o in first) {
 			Object.DestroyImmediate (o);
 		}
