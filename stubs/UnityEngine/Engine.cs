@@ -234,7 +234,10 @@ namespace UnityEngine {
 			Time.deltaTime = 0.02f * Time.timeScale;
 			time += Time.deltaTime;
 			realTime += 0.02;
-			Each ("FixedUpdate");
+			// As in Unity, physics steps stop while time is frozen.
+			if (Time.timeScale > 0) {
+				Each ("FixedUpdate");
+			}
 			Each ("Update");
 			foreach (Timer t in timers.ToArray ()) {
 				if (!timers.Contains (t) || frame < t.frame || time < t.at - 1e-4) {
