@@ -94,9 +94,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T> (); }
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			gameObject.SendMessage (methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component {
