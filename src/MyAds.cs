@@ -11,6 +11,7 @@ public class MyAds : MonoBehaviour {
 
 
 	private GameObject RewardCaller;
+	private string AdText;
 
 	public Text AdLoading;
 
@@ -69,6 +70,7 @@ public class MyAds : MonoBehaviour {
 	{
 		if (AdLoading) {
 			AdLoading.transform.parent.GetComponent<Button> ().enabled = false;
+			AdText = AdLoading.text;
 			AdLoading.text = "Loading...";
 		}
 		RewardCaller = RC;
@@ -79,7 +81,8 @@ public class MyAds : MonoBehaviour {
 			rr = (rr + 1) % 5;
 			PlayerPrefs.SetInt ("RewAd", rr);
 			// Only steps 0 to 2 try a network. Steps 3 and 4 neither show an ad nor count a miss,
-			// so the loop just moves on. Five misses in a row end the loop with no ad shown.
+			// so the loop just moves on. Five misses in a row end the loop with no ad shown, and give
+			// the button back.
 			switch (rr) {
 			case 0: 	{if (AdmobRew.HasRewardedVideoAd ())
 					{TimesTaken = 0;watching=false;
@@ -103,7 +106,12 @@ public class MyAds : MonoBehaviour {
 					
 					break;}
 			}
-			if(TimesTaken>=5){TimesTaken=0;watching=false;}
+			if(TimesTaken>=5){TimesTaken=0;watching=false;
+				if (AdLoading) {
+					AdLoading.transform.parent.GetComponent<Button> ().enabled = true;
+					AdLoading.text = AdText;
+				}
+			}
 		}
 
 

@@ -40,8 +40,8 @@ public class NitroController : MonoBehaviour {
 			if (currentValue > 1.0f)
 				currentValue = 1.0f;
 		}
-		// nitro pressed
-		if (isPressed)
+		// nitro pressed, with some left in the tank
+		if (isPressed && currentValue > 0.0f)
 		{			
 			playerCar.dragCoeffMultiplayer = 2.5f;
 			if (motionBlur != null)

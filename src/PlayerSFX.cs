@@ -194,16 +194,19 @@ public class PlayerSFX: MonoBehaviour {
 	}
 
 	public void EmptyClip(){
+		instantEvents.pitch = 1;
 		instantEvents.clip = emptyClipSound;
 		instantEvents.Play();
 	}	
 	
 	public void PlayerFrozenTap(){
+		instantEvents.pitch = 1;
 		instantEvents.clip = frozenTapSound;
 		instantEvents.Play();
 	}
 
 	public void PlayerUnfrozen(){
+		instantEvents.pitch = 1;
 		instantEvents.clip = unfrozenSound;
 		instantEvents.Play();
 	}

@@ -61,7 +61,9 @@ public class MenuTests : HostTest {
 		Assert.Equal (new[] { "Unity Ads shows rewardedVideo", "AppLovin shows a rewarded video", "AdMob shows a rewarded video" }, shown);
 		Assert.Equal (3, printed.Split ('\n').Count (line => line == "log: Reward given to RewardedVideo"));
 		Assert.Equal ("Loading...", Get<UnityEngine.UI.Text> ("AdLoading").text);
-		Assert.DoesNotContain (" shows ", Run ("tap RewardedVideo", "wait 0.02"));
+		Assert.DoesNotContain (" shows ", Run ("set RewardedVideo Button.enabled true", "set AdLoading Text.text Watch", "tap RewardedVideo", "wait 0.02"));
+		Assert.True (Get<UnityEngine.UI.Button> ("RewardedVideo").enabled);
+		Assert.Equal ("Watch", Get<UnityEngine.UI.Text> ("AdLoading").text);
 	}
 
 	[Fact]

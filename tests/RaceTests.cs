@@ -35,6 +35,10 @@ public class RaceTests : HostTest {
 		Assert.InRange (Get<UISlider> ("NitroSlider").sliderValue, 0.49f, 0.51f);
 		Assert.InRange (Get<SimpleVehicle> ("Opponent").dragCoeffMultiplayer, 3.4f, 3.5f);
 		Assert.Equal (1f, car.dragCoeffMultiplayer);
+		Run ("send Player OnNitroPress", "wait 2.1");
+		Assert.Equal (0f, nitro.currentValue);
+		Assert.Equal (1f, car.dragCoeffMultiplayer);
+		Assert.Equal (0f, Get<Easyflow> ("Camera").MotionScale);
 	}
 
 	[Fact]
