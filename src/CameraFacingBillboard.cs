@@ -10,8 +10,7 @@ public class CameraFacingBillboard : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Camera camera = Camera.mainCamera;
-		targetTransform = camera.transform;
+		targetTransform = Camera.mainCamera.transform;
 	}
 	
 	// Update is called once per frame

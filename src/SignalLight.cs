@@ -32,8 +32,7 @@ public class SignalLight : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The camera is read once, so a main camera created or swapped later is not followed.
-		Camera camera = Camera.mainCamera;
-		targetTransform = camera.transform;
+		targetTransform = Camera.mainCamera.transform;
 		StartCoroutine("Blink");
 	}
 	

@@ -20,7 +20,7 @@ public class TrailLight : MonoBehaviour {
 		flareTransform = flare.gameObject.transform;
 		// The starting scale is stored so the random flicker scales relative to it, not to an
 		// earlier flicker.
-		flareInitialScale = flareTransform.localScale * (1f);
+		flareInitialScale = flareTransform.localScale;
 		TrailLightDeactivate ();
     }
 	
