@@ -27,12 +27,12 @@ public class MyAds : MonoBehaviour {
 
 	public void Interstitials()
 	{
-		int rr = PlayerPrefs.GetInt ("INTAd", 0);
+		int step = PlayerPrefs.GetInt ("INTAd", 0);
 		// Counter runs 1,2,3,4,0. Every five calls that gives Unity Ads twice, ADM twice and
 		// AppLovin once.
-		rr= (rr+1) % 5;
-		PlayerPrefs.SetInt ("INTAd",rr);
-		switch (rr) {
+		step= (step+1) % 5;
+		PlayerPrefs.SetInt ("INTAd",step);
+		switch (step) {
 		case 0: 	Advertisement.Show ();break;
 		case 1:		AppLovin.ShowInterstitial();break;
 		case 2:		ADM.ShowBanner();break;
@@ -77,13 +77,13 @@ public class MyAds : MonoBehaviour {
 		bool watching = true;
 		int TimesTaken = 0;
 		while (watching) {
-			int rr = PlayerPrefs.GetInt ("RewAd", 0);
-			rr = (rr + 1) % 5;
-			PlayerPrefs.SetInt ("RewAd", rr);
+			int step = PlayerPrefs.GetInt ("RewAd", 0);
+			step = (step + 1) % 5;
+			PlayerPrefs.SetInt ("RewAd", step);
 			// Only steps 0 to 2 try a network. Steps 3 and 4 neither show an ad nor count a miss,
 			// so the loop just moves on. Five misses in a row end the loop with no ad shown, and give
 			// the button back.
-			switch (rr) {
+			switch (step) {
 			case 0: 	{if (AdmobRew.HasRewardedVideoAd ())
 					{TimesTaken = 0;watching=false;
 						AdmobRew.ShowRewardedVideoAd ();

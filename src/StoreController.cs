@@ -52,10 +52,10 @@ public class StoreController : MonoBehaviour {
 			// Purchase needs coins greater than or equal to the price; with 100 coins and price
 			// 100 the balance becomes 0.
 			if (PlayerPrefs.GetInt ("Coins",0) >= ActiveCar.GetComponent<CustomCars> ().MyPrice) {
-				int TempInt = PlayerPrefs.GetInt ("Coins",0);
-				TempInt-=ActiveCar.GetComponent<CustomCars>().MyPrice;
+				int coins = PlayerPrefs.GetInt ("Coins",0);
+				coins-=ActiveCar.GetComponent<CustomCars>().MyPrice;
 
-				PlayerPrefs.SetInt ("Coins", TempInt);
+				PlayerPrefs.SetInt ("Coins", coins);
 
 				TotalCoins.text = string.Empty + PlayerPrefs.GetInt ("Coins", 0);
 
@@ -134,8 +134,8 @@ public class StoreController : MonoBehaviour {
 
 	public void NextColour()
 	{
-		GameObject c = GameObject.FindGameObjectWithTag ("Car");
-		c.GetComponent<CustomCars> ().NextColour ();
+		GameObject car = GameObject.FindGameObjectWithTag ("Car");
+		car.GetComponent<CustomCars> ().NextColour ();
 
 	}
 }
