@@ -40,49 +40,49 @@ public static class Host {
 		Engine.Flush ();
 	}
 
-	static void Run (string[] w) {
-		switch (w[0]) {
+	static void Run (string[] words) {
+		switch (words[0]) {
 		case "load":
-			Application.LoadLevel (w[1]);
+			Application.LoadLevel (words[1]);
 			break;
 		case "tap":
 			// Only a button that is shown can be tapped.
-			(GameObject.Find (w[1]) ?? throw new ArgumentException ("no button " + w[1] + " is shown")).SendMessage ("OnClick");
+			(GameObject.Find (words[1]) ?? throw new ArgumentException ("no button " + words[1] + " is shown")).SendMessage ("OnClick");
 			break;
 		case "send":
-			Get (w[1]).SendMessage (w[2], w.Length > 3 ? Value (string.Join (" ", w.Skip (3))) : null);
+			Get (words[1]).SendMessage (words[2], words.Length > 3 ? Value (string.Join (" ", words.Skip (3))) : null);
 			break;
 		case "call":
-			Component target = Part (w[1], w[2], out string method);
-			MethodInfo m = target.GetType ().GetMethods (Members).First (x => x.Name == method && x.GetParameters ().Length == w.Length - 3);
-			object result = m.Invoke (target, m.GetParameters ().Select ((p, i) => Convert (w[i + 3], p.ParameterType)).ToArray ());
+			Component target = Part (words[1], words[2], out string method);
+			MethodInfo m = target.GetType ().GetMethods (Members).First (x => x.Name == method && x.GetParameters ().Length == words.Length - 3);
+			object result = m.Invoke (target, m.GetParameters ().Select ((p, i) => Convert (words[i + 3], p.ParameterType)).ToArray ());
 			if (m.ReturnType != typeof (void)) {
 				Engine.Output ("= " + Text (result));
 			}
 			break;
 		case "set":
-			Component owner = Part (w[1], w[2], out string member);
+			Component owner = Part (words[1], words[2], out string member);
 			FieldInfo f = owner.GetType ().GetField (member, Members);
 			if (f != null) {
-				f.SetValue (owner, Convert (w[3], f.FieldType));
+				f.SetValue (owner, Convert (words[3], f.FieldType));
 			} else {
 				PropertyInfo p = owner.GetType ().GetProperty (member);
-				p.SetValue (owner, Convert (w[3], p.PropertyType));
+				p.SetValue (owner, Convert (words[3], p.PropertyType));
 			}
 			break;
 		case "post":
-			NotificationCenter.DefaultCenter.PostNotification (null, w[1]);
+			NotificationCenter.DefaultCenter.PostNotification (null, words[1]);
 			break;
 		case "enter":
-			Get (w[1]).SendMessage ("OnTriggerEnter", Get (w[2]).GetComponent<Collider> (), SendMessageOptions.DontRequireReceiver);
+			Get (words[1]).SendMessage ("OnTriggerEnter", Get (words[2]).GetComponent<Collider> (), SendMessageOptions.DontRequireReceiver);
 			break;
 		case "wait":
-			for (int i = (int)Math.Round (double.Parse (w[1], CultureInfo.InvariantCulture) / 0.02); i > 0; i--) {
+			for (int i = (int)Math.Round (double.Parse (words[1], CultureInfo.InvariantCulture) / 0.02); i > 0; i--) {
 				Engine.Frame ();
 			}
 			break;
 		case "show":
-			Show (Get (w[1]));
+			Show (Get (words[1]));
 			break;
 		case "prefs":
 			foreach (var pref in Engine.Prefs) {
@@ -90,7 +90,7 @@ public static class Host {
 			}
 			break;
 		default:
-			throw new ArgumentException ("unknown command " + w[0]);
+			throw new ArgumentException ("unknown command " + words[0]);
 		}
 	}
 
